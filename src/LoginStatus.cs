@@ -1,0 +1,9 @@
+namespace WebProcessor
+{
+    internal enum LoginStatus
+    {
+        Ok,
+        Failed,
+        ErrorConnection
+    }
+}
