@@ -14,8 +14,8 @@ GROUP BY CNHACUNGCAP.NAME, CNHACUNGCAP.DIACHI, CNHACUNGCAP.DIENTHOAI
 ORDER BY CNHACUNGCAP.NAME";
             var temp = @"<li>
 			                                <h3>[NAME]</h3><span class=""ui-li-count"">Nợ [CONNO]</span>
-                                            <span>Địa chỉ:</span><br>
-                                            <span>Điện thoại:</span>
+                                            <span>Địa chỉ: [DIACHI]</span><br>
+                                            <span>Điện thoại: [DIENTHOAI]</span>
 			                                </li>";
             var db = Utils.Db;
             var t = db.GetTable(sql);

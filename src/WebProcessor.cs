@@ -71,7 +71,7 @@ namespace WebProcessor
                 case "DORVIZO-COFFE":
                 case "DORVIZO-COFFE-TS":
                         Utils.Module = MODULE.Coffee;
-                        string appFile = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), @"Data\app.dat");
+                        string appFile = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), @"Data/app.dat");
                         if (File.Exists(appFile))
                         {
                             string m = IniFile.GetString(appFile, "Application", "Module");
@@ -101,6 +101,7 @@ namespace WebProcessor
                     break;
             }
             db.Disconnect();
+            if (!Replacer.Init(output)) return;
             IHandler handler = Utils.CreateHandler(url);
             if (handler == null)
             {

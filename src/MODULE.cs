@@ -1,0 +1,14 @@
+namespace WebProcessor
+{
+    internal enum MODULE
+    {
+        Billiards,
+        Coffee,
+        Pos,
+        Shop,
+        NewSM,
+        Patin,
+        Barber,
+        Karaoke
+    }
+}

@@ -1,0 +1,3 @@
+function openBill(id) {
+    location.href = 'donhang?id=' + encodeURIComponent(id);
+}
