@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
+using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using FirebirdSql.Data.FirebirdClient;
 
 namespace WebProcessor
@@ -43,9 +45,11 @@ namespace WebProcessor
             builder.Append("HTTP/1.1 302 Found\r\nLocation: " + url + "\r\nConnection: close\r\n\r\n");
         }
 
+        /// <summary>A template line keeps only if the handler filled each of its placeholders.</summary>
         public void writeFile(string name, Dictionary<string, string> values)
         {
-            string template = File.ReadAllText(Utils.GetRealPath(name));
+            string template = string.Join("\n", File.ReadAllLines(Utils.GetRealPath(name))
+                .Where(line => Regex.Matches(line, Utils.Placeholder).All(m => values.ContainsKey(m.Groups[1].Value))));
             writeSuccess();
             builder.Append(Utils.Replace(template, values));
         }

@@ -48,10 +48,12 @@ namespace WebProcessor
             return Path.Combine(GetAppPath(), "web", path);
         }
 
+        public const string Placeholder = @"\[([A-Z]+)\]";
+
         /// <summary>Each [KEY] of the dictionary is replaced in one pass; other placeholders are left.</summary>
         public static string Replace(string template, Dictionary<string, string> values)
         {
-            return Regex.Replace(template, @"\[([A-Z]+)\]", m => values.ContainsKey(m.Groups[1].Value) ? values[m.Groups[1].Value] : m.Value);
+            return Regex.Replace(template, Placeholder, m => values.ContainsKey(m.Groups[1].Value) ? values[m.Groups[1].Value] : m.Value);
         }
 
         public static string Replace(string template, DataTable dt)

@@ -69,19 +69,23 @@ namespace WebProcessor.Tests
         public void DonHangFollowsTheModule()
         {
             Bill();
-            Utils.Module = MODULE.Coffee;
-            Assert.Contains("<td>7,000</td>", Get("donhang?id=d1"));
-            Utils.Module = MODULE.Patin;
-            string page = Get("donhang?id=d1");
+            Func<MODULE, string> bill = module =>
+            {
+                Utils.Module = module;
+                string page = Get("donhang?id=d1");
+                Assert.DoesNotMatch(Utils.Placeholder, page);
+                return page;
+            };
+            Assert.DoesNotContain("Mã thẻ", bill(MODULE.Billiards));
+            Assert.Contains("<td>7,000</td>", bill(MODULE.Coffee));
+            string page = bill(MODULE.Patin);
             Assert.Contains("<td>Card 01</td>", page);
-            Assert.DoesNotContain("Table 1", page);
-            Utils.Module = MODULE.Shop;
-            page = Get("donhang?id=d1");
+            Assert.DoesNotContain("Bàn", page);
+            page = bill(MODULE.Shop);
             Assert.Contains("<td>100,000</td>", page);
             Assert.Contains("2 cup x 20,000", page);
             Assert.DoesNotContain("09:00", page);
-            Utils.Module = MODULE.NewSM;
-            page = Get("donhang?id=d1");
+            page = bill(MODULE.NewSM);
             InOrder(page, "Walk-in", "Thu ngân</td><td>Lan<", "<td>3,000</td>");
             Assert.DoesNotContain("<td>12</td>", page);
             Utils.Module = MODULE.Billiards;
