@@ -12,8 +12,7 @@ namespace WebProcessor
     {
         public void OnGet(OutputHelper p, Queries query)
         {
-            // Any date that parses puts a 304 status line in the buffer, but the content is still
-            // built and appended after it.
+            // Any date that parses answers 304 with no content.
             string ifModified = query.GetValue("If-Modified-Since");
             DateTime dtm;
             if (ifModified.Length > 0)
@@ -21,7 +20,8 @@ namespace WebProcessor
                 try
                 {
                     dtm = DateTime.Parse(ifModified);
-                    p.builder.Append("HTTP/1.1 304 Not Modified");
+                    p.builder.Append("HTTP/1.1 304 Not Modified\r\nConnection: close\r\n\r\n");
+                    return;
                 }
                 catch
                 {
@@ -48,13 +48,13 @@ namespace WebProcessor
                 if (IsInsideFolder(folder, fullFileName) && File.Exists(fullFileName))
                 {
                     FileInfo info = new FileInfo(fullFileName);
-                    if (maxModified < info.LastWriteTime) maxModified = info.LastWriteTime;
+                    if (maxModified < info.LastWriteTimeUtc) maxModified = info.LastWriteTimeUtc;
                     string content = File.ReadAllText(fullFileName);
                     builderAll.Append(content);
                 }
             }
-            // Last-Modified is the newest write time of the files, in local time, written with a
-            // GMT label. If no file matched, the value is DateTime.MinValue.
+            // Last-Modified is the newest write time of the files, in UTC. If no file matched, the
+            // value is DateTime.MinValue.
             string extraHeader = "Cache-Control: public, max-age=31536000" + Environment.NewLine + "Last-Modified: " + maxModified.ToString("ddd, dd MMM yyyy HH':'mm':'ss 'GMT'");
             p.writeSuccess(isCss ? "text/css" : "text/javascript", extraHeader);
             p.builder.Append(builderAll.ToString());

@@ -22,6 +22,7 @@ namespace WebProcessor
             if (row.IsNull)
             {
                 p.writeFailure("Record không tồn tại");
+                database.Disconnect();
                 return;
             }
 

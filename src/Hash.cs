@@ -20,6 +20,7 @@ namespace WebProcessor
 
                 RNGCryptoServiceProvider rngCryptoServiceProvider = new RNGCryptoServiceProvider();
                 rngCryptoServiceProvider.GetNonZeroBytes(saltBytes);
+                rngCryptoServiceProvider.Dispose();
             }
 
             byte[] plainTextBytes = Encoding.UTF8.GetBytes(plainText);
@@ -59,6 +60,7 @@ namespace WebProcessor
             }
 
             byte[] hashBytes = hash.ComputeHash(plainTextWithSaltBytes);
+            hash.Dispose();
 
             byte[] hashWithSaltBytes = new byte[hashBytes.Length +
                                                 saltBytes.Length];

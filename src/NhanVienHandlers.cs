@@ -45,6 +45,7 @@ namespace WebProcessor
 
         public void OnGet(OutputHelper p, Queries query)
         {
+            if (p.ReturnIfNotAdmin()) return;
             DateTime fromDate, toDate;
             Utils.GetDateRangeByQuery(p, query, out fromDate, out toDate);
             Database db = Utils.Db;
@@ -117,6 +118,7 @@ GROUP BY DLOAITHE.NAME,TGIAHANTHE.DLOAIGIAODICHID";
 
         public void OnGet(OutputHelper p, Queries query)
         {
+            if (p.ReturnIfNotAdmin()) return;
             DateTime fromDate, toDate;
             Utils.GetDateRangeByQuery(p, query, out fromDate, out toDate);
             Database db = Utils.Db;
@@ -207,6 +209,7 @@ WHERE NGAY BETWEEN @FromDate AND @ToDate";
             cmd.Parameters.Add("@FromDate", FbDbType.Date).Value = fromDate;
             cmd.Parameters.Add("@ToDate", FbDbType.Date).Value = toDate;
             DataTable thanhtoans = db.GetTable(cmd);
+            cmd.Dispose();
             DataTable thanhtoanNhoms = db.GetTable("SELECT ID, NAME FROM DLOAIGIAODICH WHERE STATUS = 30 ORDER BY SORTORDER");
             StringBuilder sb = new StringBuilder();
             decimal tonggiatri = 0;
@@ -313,6 +316,7 @@ WHERE DENNGAY BETWEEN @FromDate AND @ToDate";
             cmd.Parameters.Add("@FromDate", FbDbType.Date).Value = fromDate;
             cmd.Parameters.Add("@ToDate", FbDbType.Date).Value = toDate;
             DataTable thanhtoans = db.GetTable(cmd);
+            cmd.Dispose();
             DataTable thanhtoanNhoms = db.GetTable("SELECT ID, NAME FROM DLOAITHE WHERE STATUS = 30 ORDER BY SORTORDER");
             StringBuilder sb = new StringBuilder();
             foreach (DataRow thanhtoanNhom in thanhtoanNhoms.Rows)
@@ -378,6 +382,7 @@ AND DTRANGTHAIID = '2'";
             Database db = Utils.Db;
             FbCommand cmd = db.GetCommand(sql);
             DataTable thanhtoans = db.GetTable(cmd);
+            cmd.Dispose();
             DataTable thanhtoanNhoms = db.GetTable("SELECT ID, NAME FROM DLOAITHE WHERE STATUS = 30 ORDER BY SORTORDER");
             StringBuilder sb = new StringBuilder();
             foreach (DataRow thanhtoanNhom in thanhtoanNhoms.Rows)

@@ -224,9 +224,8 @@ namespace WebProcessor
                     // Only text columns are HTML-encoded; dates and numbers are formatted instead.
                     val = WebUtility.HtmlEncode(row[column].ToString());
                 }
-                // A placeholder repeated in the template would make Add throw on the second
-                // occurrence.
-                lst.Add(s, val);
+                // A placeholder repeated in the template gets the same value each time.
+                lst[s] = val;
             }
             builder.AppendLine(Utils.Replace(this.template, lst));
         }

@@ -113,11 +113,10 @@ namespace WebProcessor
                 if (get) handler.OnGet(output, query);
                 else
                 {
-                    // The body may start with the request URL. This strips it: with the full URL,
-                    // one character fewer is removed, so the "?" stays in. With only the path, the
-                    // path is removed, and the "?" is removed too because of the leading slash
-                    // removed earlier.
-                    if (data.StartsWith(http_url)) data = data.Substring(http_url.Length - 1);
+                    // The body may start with the request URL. This strips it and the "?" after it,
+                    // whether the body starts with the full URL or with the path alone (the leading
+                    // slash was removed earlier).
+                    if (data.StartsWith(http_url)) data = data.Substring(http_url.Length).TrimStart('?');
                     else if (data.StartsWith(url + "?"))
                     {
                         data = data.Substring(url.Length + 1);

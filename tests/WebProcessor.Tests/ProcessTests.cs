@@ -100,7 +100,7 @@ namespace WebProcessor.Tests
             Execute("DELETE FROM SUSER WHERE ID <> @P0", "1");
             Insert("SUSER", "ID,NAME,PASSWORD,ISADMIN", "u2", "staff", Hash.ComputeHash("staff", HASH_ALGORITHM.SHA256, null), 0);
             Assert.Contains("Location: /main", PostLogin("user=staff&password=staff"));
-            foreach (string url in new[] { "thuchi", "locdoanhthutheoloaithe" })
+            foreach (string url in new[] { "thuchi", "locdoanhthutheoloaithe", "doanhthutheoloaithe", "doanhthutheohinhthuc" })
             {
                 OutputHelper output = new OutputHelper();
                 Utils.CreateHandler(url).OnGet(output, new Queries());
@@ -128,6 +128,9 @@ namespace WebProcessor.Tests
             InOrder(page, "Content-Type: text/css", "Cache-Control: public, max-age=31536000", "\r\n\r\n", "body {", "b { color: red; }");
             Assert.DoesNotContain("secret", page);
             Assert.Contains("function openBill", Get("cache?script=site"));
+            page = Get("cache?css=site&If-Modified-Since=2026-01-01");
+            Assert.StartsWith("HTTP/1.1 304 Not Modified\r\n", page);
+            Assert.DoesNotContain("200 OK", page);
         }
     }
 }

@@ -206,6 +206,10 @@ namespace WebProcessor.Tests
             string page = Get("tonghopcongnoncc");
             InOrder(page, "Supplier A", "Nợ 650,000", "Hanoi", "0901", "Supplier B", "Nợ 200,000");
             Assert.Contains("Tổng cộng</td><td>850,000<", page);
+            System.Data.DataTable table = new System.Data.DataTable();
+            table.Columns.Add("NAME");
+            table.Rows.Add("Supplier A");
+            Assert.StartsWith("Supplier A, Supplier A", Utils.Replace("[NAME], [NAME]", table));
         }
 
         static void Cards()
