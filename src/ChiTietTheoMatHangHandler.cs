@@ -89,7 +89,7 @@ namespace WebProcessor
             DataTable dtNhom = db.GetTable("SELECT ID, NAME FROM DNHOMMATHANG WHERE STATUS = 30 ORDER BY NAME");
 
             StringBuilder builder = new StringBuilder();
-            decimal totalImport = 0, totalCost = 0, totalQuantity = 0;
+            decimal totalImport = 0, totalSales = 0, totalQuantity = 0;
             foreach (DataRow dr in dtNhom.Rows)
             {
                 // Rows are matched on the category id as text. A category with no sales in the
@@ -135,7 +135,7 @@ namespace WebProcessor
                     dicData2.Add("DATA", items);
                     dicData2.Add("TENNHOM", dr["NAME"].ToString());
                     totalImport += giatrinhap;
-                    totalCost += giatriban;
+                    totalSales += giatriban;
                     totalQuantity += soluong;
                     builder.AppendLine(Utils.Replace(rowHtml, dicData2));
                 }
@@ -164,11 +164,11 @@ namespace WebProcessor
             dicData.Add("GIAMGIA", giamgia.ToString("n0"));
             dicData.Add("PHIDICHVU", phidichvu.ToString("n0"));
             dicData.Add("TIENNHAP", totalImport.ToString("n0"));
-            dicData.Add("TIENBAN", totalCost.ToString("n0"));
+            dicData.Add("TIENBAN", totalSales.ToString("n0"));
             dicData.Add("TONGSOLUONG", totalQuantity.ToString("n0"));
             // Total profit is revenue minus cost minus order discounts plus service fee. Example:
             // 1,000 - 700 - 50 + 0 = 250.
-            decimal totalProfit = totalCost - totalImport - giamgia + phidichvu;
+            decimal totalProfit = totalSales - totalImport - giamgia + phidichvu;
             dicData.Add("TONGLAI", totalProfit.ToString("n0"));
             // As in each category, the margin is against total cost, and a zero cost shows as
             // 100%.

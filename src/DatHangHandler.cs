@@ -15,18 +15,18 @@ namespace WebProcessor
             var fromDay = ConvertTo.Int(query.GetValue("fromDay"));
             var fromMonth = ConvertTo.Int(query.GetValue("fromMonth"));
             var fromYear = ConvertTo.Int(query.GetValue("fromYear"));
-            var chiNhanh = query.GetValue("ban").Replace("'", "''");
-            if (chiNhanh == "undefined")chiNhanh = "";
-            string where1 = "SELECT GIOSUDUNG AS TUGIO, DENGIO, NGUOIDAT, DBANID, (SELECT NAME FROM DBAN WHERE ID = DBANID) AS BAN FROM TDATHANG WHERE EXTRACT(DAY FROM NGAYSUDUNG) = " + fromDay + " AND EXTRACT(MONTH FROM NGAYSUDUNG) = " + fromMonth + " AND EXTRACT(YEAR FROM NGAYSUDUNG) = " + fromYear;
-            string where2 = "SELECT ID, NAME FROM DBAN WHERE STATUS = 30" ;
-            if (chiNhanh.Length > 0)
+            var ban = query.GetValue("ban").Replace("'", "''");
+            if (ban == "undefined")ban = "";
+            string sqlDatHang = "SELECT GIOSUDUNG AS TUGIO, DENGIO, NGUOIDAT, DBANID, (SELECT NAME FROM DBAN WHERE ID = DBANID) AS BAN FROM TDATHANG WHERE EXTRACT(DAY FROM NGAYSUDUNG) = " + fromDay + " AND EXTRACT(MONTH FROM NGAYSUDUNG) = " + fromMonth + " AND EXTRACT(YEAR FROM NGAYSUDUNG) = " + fromYear;
+            string sqlBan = "SELECT ID, NAME FROM DBAN WHERE STATUS = 30" ;
+            if (ban.Length > 0)
             {
-                where1 += " AND DBANID = '"+chiNhanh+"'";
-                where2 += " AND ID = '" + chiNhanh + "'";
+                sqlDatHang += " AND DBANID = '"+ban+"'";
+                sqlBan += " AND ID = '" + ban + "'";
             }
-            where2 += " ORDER BY DKHUVUCID";
+            sqlBan += " ORDER BY DKHUVUCID";
             var db = Utils.Db;
-            var t = db.GetTable(where1);
+            var t = db.GetTable(sqlDatHang);
             t.Columns.Add("TUGIOSTR", typeof(string));
             t.Columns.Add("DENGIOSTR", typeof(string));
             foreach (DataRow dr in t.Rows)
@@ -34,7 +34,7 @@ namespace WebProcessor
                 dr["TUGIOSTR"] = GetGio(dr["TUGIO"]);
                 dr["DENGIOSTR"] = GetGio(dr["DENGIO"]);
             }
-            var tBan=db.GetTable(where2);
+            var tBan=db.GetTable(sqlBan);
             var str = new StringBuilder();
             var m = new Dictionary<string, string>();
             foreach (DataRow dr in tBan.Rows)
@@ -70,10 +70,10 @@ namespace WebProcessor
         private string GetGio(object date)
         {
             var d = ConvertTo.Date(date);
-            return Get(d.Hour) + ":" + Get(d.Minute);
+            return PadZero(d.Hour) + ":" + PadZero(d.Minute);
         }
 
-        private string Get(int val)
+        private string PadZero(int val)
         {
             return (val < 10 ? "0" : "") + val.ToString(); 
         }

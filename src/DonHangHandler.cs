@@ -76,8 +76,8 @@ namespace WebProcessor
                         FbCommand cmdThe = database.GetCommand("SELECT NOTE FROM DTHE WHERE ID = @ID");
                         cmdThe.Parameters.Add("@ID", FbDbType.VarChar).Value = mathe;
                         System.Data.DataTable dtThe = database.GetTable(cmdThe);
-                        object _mathe = dtThe.Rows.Count == 0 ? null : dtThe.Rows[0][0];
-                        dic.Add("MATHE", _mathe == null ? "" : _mathe.ToString());
+                        object note = dtThe.Rows.Count == 0 ? null : dtThe.Rows[0][0];
+                        dic.Add("MATHE", note == null ? "" : note.ToString());
                     }
                 }
             }

@@ -315,16 +315,16 @@ WHERE DENNGAY BETWEEN @FromDate AND @ToDate";
             FbCommand cmd = db.GetCommand(sql);
             cmd.Parameters.Add("@FromDate", FbDbType.Date).Value = fromDate;
             cmd.Parameters.Add("@ToDate", FbDbType.Date).Value = toDate;
-            DataTable thanhtoans = db.GetTable(cmd);
+            DataTable khachHangs = db.GetTable(cmd);
             cmd.Dispose();
-            DataTable thanhtoanNhoms = db.GetTable("SELECT ID, NAME FROM DLOAITHE WHERE STATUS = 30 ORDER BY SORTORDER");
+            DataTable loaiThes = db.GetTable("SELECT ID, NAME FROM DLOAITHE WHERE STATUS = 30 ORDER BY SORTORDER");
             StringBuilder sb = new StringBuilder();
-            foreach (DataRow thanhtoanNhom in thanhtoanNhoms.Rows)
+            foreach (DataRow loaiThe in loaiThes.Rows)
             {
-                DataRow[] datas = thanhtoans.Select("DLOAITHEID='" + thanhtoanNhom["ID"].ToString() + "'");
+                DataRow[] datas = khachHangs.Select("DLOAITHEID='" + loaiThe["ID"].ToString() + "'");
                 if (datas.Length > 0)
                 {
-                    DataTable tmp = thanhtoans.Clone();
+                    DataTable tmp = khachHangs.Clone();
                     foreach (DataRow dr in datas)
                     {
                         tmp.ImportRow(dr);
@@ -347,7 +347,7 @@ WHERE DENNGAY BETWEEN @FromDate AND @ToDate";
                     string result2 = Utils.Replace(replaceString, tmp);
                     Dictionary<string, string> infos2 = new Dictionary<string, string>();
                     infos2.Add("DATA", result2);
-                    infos2.Add("NAME", thanhtoanNhom["NAME"].ToString());
+                    infos2.Add("NAME", loaiThe["NAME"].ToString());
                     sb.AppendLine(Utils.Replace(replaceStringBig, infos2));
                 }
             }
@@ -381,16 +381,16 @@ AND DTRANGTHAIID = '2'";
 
             Database db = Utils.Db;
             FbCommand cmd = db.GetCommand(sql);
-            DataTable thanhtoans = db.GetTable(cmd);
+            DataTable khachHangs = db.GetTable(cmd);
             cmd.Dispose();
-            DataTable thanhtoanNhoms = db.GetTable("SELECT ID, NAME FROM DLOAITHE WHERE STATUS = 30 ORDER BY SORTORDER");
+            DataTable loaiThes = db.GetTable("SELECT ID, NAME FROM DLOAITHE WHERE STATUS = 30 ORDER BY SORTORDER");
             StringBuilder sb = new StringBuilder();
-            foreach (DataRow thanhtoanNhom in thanhtoanNhoms.Rows)
+            foreach (DataRow loaiThe in loaiThes.Rows)
             {
-                DataRow[] datas = thanhtoans.Select("DLOAITHEID='" + thanhtoanNhom["ID"].ToString() + "'");
+                DataRow[] datas = khachHangs.Select("DLOAITHEID='" + loaiThe["ID"].ToString() + "'");
                 if (datas.Length > 0)
                 {
-                    DataTable tmp = thanhtoans.Clone();
+                    DataTable tmp = khachHangs.Clone();
                     foreach (DataRow dr in datas)
                     {
                         tmp.ImportRow(dr);
@@ -413,7 +413,7 @@ AND DTRANGTHAIID = '2'";
                     string result2 = Utils.Replace(replaceString, tmp);
                     Dictionary<string, string> infos2 = new Dictionary<string, string>();
                     infos2.Add("DATA", result2);
-                    infos2.Add("NAME", thanhtoanNhom["NAME"].ToString());
+                    infos2.Add("NAME", loaiThe["NAME"].ToString());
                     sb.AppendLine(Utils.Replace(replaceStringBig, infos2));
                 }
             }
@@ -461,14 +461,14 @@ AND DTRANGTHAIID = '2'";
         public void OnGet(OutputHelper p, Queries query)
         {
             if (p.ReturnIfNotAdmin()) return;
-            string loaithe = query.GetValue("loaithe");
+            string loaiTheId = query.GetValue("loaithe");
             string trangThai = query.GetValue("trangthai");
             string sql = @"SELECT DKHACHHANG.NAME AS TENKHACH, DIACHI, DIENTHOAI, TUNGAY, DENNGAY, DLOAITHE.NAME AS LOAITHE,
 DATEDIFF (DAY FROM CURRENT_DATE TO DENNGAY) AS SONGAYCON, DLOAITHEID
 FROM DKHACHHANG
 INNER JOIN DLOAITHE ON DKHACHHANG.DLOAITHEID = DLOAITHE.ID";
             string nhom = "SELECT ID, NAME FROM DLOAITHE WHERE STATUS = 30";
-            if (loaithe.Length > 0)
+            if (loaiTheId.Length > 0)
             {
                 sql = sql + " AND DLOAITHEID = @LoaiThe";
                 nhom = nhom + " AND ID = @LoaiThe";
@@ -479,21 +479,21 @@ INNER JOIN DLOAITHE ON DKHACHHANG.DLOAITHEID = DLOAITHE.ID";
             }
             Database db = Utils.Db;
             FbCommand cmd = db.GetCommand(sql);
-            if (loaithe.Length > 0)
-                cmd.Parameters.Add("@LoaiThe", FbDbType.VarChar).Value = loaithe;
+            if (loaiTheId.Length > 0)
+                cmd.Parameters.Add("@LoaiThe", FbDbType.VarChar).Value = loaiTheId;
             if (trangThai.Length > 0)
                 cmd.Parameters.Add("@TrangThai", FbDbType.VarChar).Value = trangThai;
-            DataTable thanhtoans = db.GetTable(cmd);
+            DataTable khachHangs = db.GetTable(cmd);
             cmd.Dispose();
             FbCommand cmdNhom = db.GetCommand(nhom);
-            if (loaithe.Length > 0)
-                cmdNhom.Parameters.Add("@LoaiThe", FbDbType.VarChar).Value = loaithe;
-            DataTable thanhtoanNhoms = db.GetTable(cmdNhom);
+            if (loaiTheId.Length > 0)
+                cmdNhom.Parameters.Add("@LoaiThe", FbDbType.VarChar).Value = loaiTheId;
+            DataTable loaiThes = db.GetTable(cmdNhom);
             cmdNhom.Dispose();
             StringBuilder sb = new StringBuilder();
             Dictionary<string, string>
             result = new Dictionary<string, string>();
-            foreach (DataRow thanhtoanNhom in thanhtoanNhoms.Rows)
+            foreach (DataRow loaiThe in loaiThes.Rows)
             {
                 string replaceStringBig = @"<div data-role='collapsible' data-collapsed='false' data-theme='b'>
                                         <h3>[LOAITHE]</h3>
@@ -502,8 +502,8 @@ INNER JOIN DLOAITHE ON DKHACHHANG.DLOAITHEID = DLOAITHE.ID";
                                         </ul>
                                         </div>";
                 Dictionary<string, string> cells = new Dictionary<string, string>();
-                cells.Add("LOAITHE", thanhtoanNhom["NAME"].ToString());
-                DataRow[] datas = thanhtoans.Select("DLOAITHEID='" + thanhtoanNhom["ID"].ToString() + "'", "TENKHACH");
+                cells.Add("LOAITHE", loaiThe["NAME"].ToString());
+                DataRow[] datas = khachHangs.Select("DLOAITHEID='" + loaiThe["ID"].ToString() + "'", "TENKHACH");
 
                 string replaceString = @"<li>			                                
 			                                <h3>[TENKHACH]</h3>                                            
@@ -511,7 +511,7 @@ INNER JOIN DLOAITHE ON DKHACHHANG.DLOAITHEID = DLOAITHE.ID";
                                             <span class=""col1"">Từ ngày:</span><span class=""col1"">[TUNGAY]</span><span class=""col1"">Đến ngày:</span><span class=""col1"">[DENNGAY]</span>
                                             <span class=""col1"">Số ngày còn:</span><span class=""col1"">[SONGAYCON]</span>
 			                                </li>";
-                DataTable tmp = thanhtoans.Clone();
+                DataTable tmp = khachHangs.Clone();
                 foreach (DataRow dr in datas)
                 {
                     tmp.ImportRow(dr);

@@ -50,7 +50,7 @@ namespace WebProcessor
             //tien the
             sql = @"SELECT SUM(TIENTHANHTOANNGAY) FROM TDONHANG WHERE NGAY BETWEEN @FromDate AND @ToDate AND DATHANHTOAN = 30 AND COALESCE(LOAITHANHTOAN, 0) = 2";
             command.CommandText = sql;
-            decimal ddhTT = ConvertTo.Decimal(db.GetFirstField(command));
+            decimal ddhTienThe = ConvertTo.Decimal(db.GetFirstField(command));
 
 
             //tong don hang trong ngay (uoc gia)
@@ -59,8 +59,8 @@ namespace WebProcessor
             decimal ddh = ConvertTo.Decimal(db.GetFirstField(command));
             dic.Add("THUDONHANG", ddh.ToString("n0"));
             dic.Add("TIENMAT", ddhTienMat.ToString("n0"));
-            dic.Add("TIENTHE", ddhTT.ToString("n0"));
-            dic.Add("NGANHANG", (ddh - ddhTienMat - ddhTT).ToString("n0"));
+            dic.Add("TIENTHE", ddhTienThe.ToString("n0"));
+            dic.Add("NGANHANG", (ddh - ddhTienMat - ddhTienThe).ToString("n0"));
 
             // Net of receipts minus payments; e.g. receipts 500 and payments 200 give 300.
             decimal ttc = 0;

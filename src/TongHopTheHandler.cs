@@ -17,7 +17,6 @@ namespace WebProcessor
             if (p.ReturnIfNotAdmin()) return;
             DateTime fromDate, toDate;
             Utils.GetDateRangeByQuery(p, query, out fromDate, out toDate);
-            TimeSpan dayBetween = toDate - fromDate;
             Database database = Utils.Db;
             Dictionary<string, string> dic = new Dictionary<string, string>();
             StringBuilder sbLoaiThe = new StringBuilder();
@@ -38,7 +37,7 @@ namespace WebProcessor
                 {
                     decimal tong = ConvertTo.Decimal(dt.Compute("SUM(THANHTOAN)", ""));
                     tongCong += tong;
-                    string templateLineItem = "<div data-role='collapsible' data-theme='b'>\r\n"
+                    string templateGroup = "<div data-role='collapsible' data-theme='b'>\r\n"
                                     + "                                    <h3>LOẠI THẺ [NAME]: [TONG]</h3>\r\n"
                                     + "                                    <ul data-role=\"listview\" data-inset=\"true\">\r\n"
                                     + "                                    [DATA]\r\n"
@@ -54,7 +53,7 @@ namespace WebProcessor
                     dic1.Add("NAME", r["NAME"].ToString());
                     dic1.Add("TONG", tong.ToString("n0"));
                     dic1.Add("DATA", data);
-                    sbLoaiThe.AppendLine(Utils.Replace(templateLineItem, dic1));
+                    sbLoaiThe.AppendLine(Utils.Replace(templateGroup, dic1));
                 }
             }
             dic.Add("DATA", sbLoaiThe.ToString());
