@@ -14,12 +14,11 @@ namespace WebProcessor
         {
             // Any date that parses answers 304 with no content.
             string ifModified = query.GetValue("If-Modified-Since");
-            DateTime dtm;
             if (ifModified.Length > 0)
             {
                 try
                 {
-                    dtm = DateTime.Parse(ifModified);
+                    DateTime.Parse(ifModified);
                     p.builder.Append("HTTP/1.1 304 Not Modified\r\nConnection: close\r\n\r\n");
                     return;
                 }

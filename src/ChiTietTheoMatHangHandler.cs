@@ -118,7 +118,7 @@ namespace WebProcessor
 			                                </li>";
 
                     // Compute returns DBNull when no rows have a value, and ConvertTo.Decimal
-                    // turns that into a number, presumably 0.
+                    // turns that into 0.
                     decimal giatrinhap = No1Lib.Utils.ConvertTo.Decimal(dtNhom2.Compute("SUM(TIENNHAP)", ""));
                     decimal giatriban = No1Lib.Utils.ConvertTo.Decimal(dtNhom2.Compute("SUM(TIENBAN)", ""));
                     decimal soluong = No1Lib.Utils.ConvertTo.Decimal(dtNhom2.Compute("SUM(SOLUONG)", ""));

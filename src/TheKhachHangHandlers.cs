@@ -13,11 +13,7 @@ namespace WebProcessor
 
         public void OnGet(OutputHelper p, Queries query)
         {
-            if (!p.IsValidLogin(true))
-            {
-                p.writeFailure("BẠN KHÔNG CÓ QUYỀN TRUY CẬP CHỨC NĂNG NÀY");
-                return;
-            }
+            if (p.ReturnIfNotAdmin()) return;
 
 
             Dictionary<string, string>
@@ -86,11 +82,7 @@ GROUP BY DLOAITHE.NAME,TGIAHANTHE.DLOAIGIAODICHID";
 
         public void OnGet(OutputHelper p, Queries query)
         {
-            if (!p.IsValidLogin(true))
-            {
-                p.writeFailure("BẠN KHÔNG CÓ QUYỀN TRUY CẬP CHỨC NĂNG NÀY");
-                return;
-            }
+            if (p.ReturnIfNotAdmin()) return;
 
 
             Dictionary<string, string>
@@ -159,11 +151,7 @@ GROUP BY DLOAIGIAODICH.NAME";
 
         public void OnGet(OutputHelper p, Queries query)
         {
-            if (!p.IsValidLogin(true))
-            {
-                p.writeFailure("BẠN KHÔNG CÓ QUYỀN TRUY CẬP CHỨC NĂNG NÀY");
-                return;
-            }
+            if (p.ReturnIfNotAdmin()) return;
 
 
             Dictionary<string, string>
@@ -268,11 +256,7 @@ WHERE NGAY BETWEEN @FromDate AND @ToDate";
 
         public void OnGet(OutputHelper p, Queries query)
         {
-            if (!p.IsValidLogin(true))
-            {
-                p.writeFailure("BẠN KHÔNG CÓ QUYỀN TRUY CẬP CHỨC NĂNG NÀY");
-                return;
-            }
+            if (p.ReturnIfNotAdmin()) return;
 
 
             Dictionary<string, string>
